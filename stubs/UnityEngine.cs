@@ -203,13 +203,14 @@ namespace UnityEngine
 		// Forgets every object and resets time, input and chance, then loads the scene.
 		public static void Start(string scene)
 		{
-			Objects.ForEach(g => g._destroyed = true);
+			foreach (var forgotten in Objects.SelectMany(g => g._components.Append<Object>(g))) forgotten._destroyed = true;
 			Objects.Clear();
 			_doomed.Clear();
 			_touching.Clear();
 			Time.timeScale = 1;
 			Time.time = 0;
 			Input.Release();
+			Input.EndFrame();
 			Random.InitState(0);
 			PendingScene = scene;
 			LoadPendingScene();
