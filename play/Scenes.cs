@@ -79,6 +79,7 @@ public static class Scenes
 		var bullet = Prefab("Bullet", 0);
 		bullet.AddComponent<Rigidbody>().mass = 0.05f;
 		Collider(bullet, 0.3f, true);
+		bullet.AddComponent<BulletBehaviour>();
 		var camera = Camera();
 		camera.AddComponent<GyroCam>().GyroButtonGO = Make("GyroButton");
 		camera.AddComponent<ShootingBehaviour>().testObj = bullet;

@@ -120,6 +120,26 @@ public class JobTests
 	}
 
 	[Fact]
+	public void J9_InVrModeATapShootsABulletThatKillsTheHelicopterItHits()
+	{
+		Game.Enter();
+		Game.Play("press vr", "wait 18");
+		var helicopter = Game.Made("Helicopter")[0];
+		var level = GameManager.SingleTon().GetLevelManager();
+		var gyro = Game.Find<GyroCam>();
+		gyro.HardSetRotation(Quaternion.LookRotation(helicopter.transform.position - Camera.main.transform.position));
+		Game.Play("wait 1.5");
+		gyro.HardSetRotation(Quaternion.LookRotation(helicopter.transform.position - Camera.main.transform.position));
+		Game.Play("wait 0.02");
+		int active = Game.Field<int>(level, "_HelicopterSpawn._currentEnemyActiveCount");
+		Game.Play("tap 640 360", "wait 1.5");
+		Assert.False(helicopter);
+		Assert.Equal("Score: 100", Game.Find<UnityEngine.UI.Text>().text);
+		Assert.Single(Game.Made("BulletHit"));
+		Assert.Equal(active - 1, Game.Field<int>(level, "_HelicopterSpawn._currentEnemyActiveCount"));
+	}
+
+	[Fact]
 	public void J10_TheGunTurnsTowardThePointersPointOnItsGround()
 	{
 		Game.Enter();
