@@ -120,6 +120,32 @@ public class JobTests
 	}
 
 	[Fact]
+	public void J7_LasersAndRocketsReachThePlayerHurtItAndExplode()
+	{
+		Game.Enter();
+		var avatar = GameManager.SingleTon().GetAvatarManager();
+		var level = GameManager.SingleTon().GetLevelManager();
+		var laser = level._DronePrefab.GetComponent<DroneBehaviour>()._ProjectilePrefab;
+		var rocket = level._HelicopterPrefab.GetComponent<FlyingEnemyBehaviour>()._ProjectilePrefab;
+		foreach (var prefab in new[] { laser, rocket })
+		{
+			var shot = (GameObject)Object.Instantiate(prefab, new Vector3(3, 4, 10), Quaternion.identity);
+			float health;
+			do
+			{
+				health = avatar.GetHealth();
+				Engine.Frame();
+			} while (shot && Time.time < 5);
+			Assert.Equal(0.04f - 0.025f * Engine.FrameTime, health - avatar.GetHealth(), 4);
+		}
+		Assert.Equal(2, Game.Made("Explosion").Count);
+		avatar.Damage(avatar.GetHealth() - 0.01f);
+		Object.Instantiate(laser, new Vector3(0, 0, 10), Quaternion.identity);
+		Game.Play("wait 1.5");
+		Assert.True(Game.Find<UI_GameOver>()._CanvasGameOver.enabled);
+	}
+
+	[Fact]
 	public void J9_InVrModeATapShootsABulletThatKillsTheHelicopterItHits()
 	{
 		Game.Enter();
@@ -224,12 +250,13 @@ public class JobTests
 
 	static Vector3 Flat(Vector3 v) { return new Vector3(v.x, 0, v.z); }
 
-	// Runs frames until a helicopter fires a new rocket; the rocket, where it is made, and when.
+	// Runs frames until a helicopter fires a new rocket, the player kept alive meanwhile; the rocket, where it is made, and when.
 	static (Transform rocket, float time) NextRocket()
 	{
 		var before = Game.Made("Rocket");
 		for (int frame = 0; frame < 1000; frame++)
 		{
+			GameManager.SingleTon().GetAvatarManager().Reset();
 			Engine.Frame();
 			var rocket = Game.Made("Rocket").Except(before).FirstOrDefault();
 			if (rocket) return (rocket.transform, Time.time);

@@ -42,6 +42,13 @@ public class FlyingEnemyProjectileBehaviour : MonoBehaviour {
 		}
 	}
 
+	void OnTriggerEnter(Collider other) {
+		if (other.CompareTag("PlayerRadius")) {
+			GameManager.SingleTon().GetAvatarManager().Damage(0.04f);
+			SelfDestruct();
+		}
+	}
+
     //////
     // PUBLIC FUNCTIONS
     //  SelfDestruct (spawns particle effect)
