@@ -45,7 +45,7 @@ public static class Scenes
 		Collider(helicopter, 1.5f);
 		var walker = Prefab("Walker", EnemyLayer);
 		walker.AddComponent<CrawlingEnemyBehaviour>().speed = 3;
-		walker.AddComponent<Rigidbody>();
+		walker.AddComponent<Rigidbody>().drag = 10;
 		walker.AddComponent<Animator>();
 		Collider(walker, 0.5f);
 		foreach (var part in new[] { "Body", "Legs", "Head" }) Make(part, Vector3.zero, walker);
@@ -56,6 +56,7 @@ public static class Scenes
 		level._DronePrefab = drone;
 		level._HelicopterPrefab = helicopter;
 		level._WalkerPrefab = walker;
+		level._SpawnWalkers = true;
 		managers.AddComponent<ScoreManager>();
 		var sound = managers.AddComponent<SoundManager>();
 		sound.AudioSource = managers.AddComponent<AudioSource>();
@@ -75,6 +76,7 @@ public static class Scenes
 		var walkerSpawns = Make("WalkerSpawns");
 		Make("East", new Vector3(20, 0, 0), walkerSpawns);
 		Make("West", new Vector3(-20, 0, 0), walkerSpawns);
+		Collider(Make("JumpLowZone", new Vector3(10, 0, 0), null, "JumpLow"), 1, true);
 
 		var bullet = Prefab("Bullet", 0);
 		bullet.AddComponent<Rigidbody>().mass = 0.05f;

@@ -223,7 +223,10 @@ namespace UnityEngine
 			{
 				Broadcast("FixedUpdate");
 				foreach (var body in Live().OfType<Rigidbody>())
+				{
+					body.velocity = body.velocity * Mathf.Clamp01(1 - body.drag * Time.deltaTime);
 					body.transform.position += body.velocity * Time.deltaTime;
+				}
 				Triggers();
 			}
 			Broadcast("Update");

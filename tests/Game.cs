@@ -20,6 +20,11 @@ static class Game
 		Play("press vr", "wait 0.1", "tap 640 360");
 	}
 
+	public static void RunUntil(System.Func<bool> done)
+	{
+		for (int frame = 0; frame < 1000 && !done(); frame++) Engine.Frame();
+	}
+
 	public static T Find<T>() where T : Component { return (T)Object.FindObjectOfType(typeof(T)); }
 
 	public static List<GameObject> Made(string prefab) { return Engine.Objects.Where(g => g.name == prefab + "(Clone)").ToList(); }

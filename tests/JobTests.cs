@@ -146,6 +146,28 @@ public class JobTests
 	}
 
 	[Fact]
+	public void J8_WalkersWalkToThePlayerJumpAtJumpLowDieAtItsRadiusAndHurtItOnce5sLater()
+	{
+		Game.Enter();
+		var avatar = GameManager.SingleTon().GetAvatarManager();
+		Game.Play("wait 0.02");
+		var walkers = Game.Made("Walker");
+		Assert.Equal(new[] { "(20.00, 0.00, 0.00)", "(-20.00, 0.00, 0.00)" }, walkers.Select(w => w.transform.position.ToString()));
+		Game.Play("wait 3.6");
+		Assert.True(walkers[0].transform.position.x < 10, "walked past the JumpLow zone at x = 10");
+		Assert.Equal(Animator.StringToHash("Jump"), walkers[0].GetComponent<Animator>().LastTrigger);
+		Assert.Equal(0, walkers[1].GetComponent<Animator>().LastTrigger);
+		Game.RunUntil(() => walkers.All(w => w.GetComponent<Animator>().LastTrigger == Animator.StringToHash("Die")));
+		float died = Time.time;
+		Assert.All(walkers, w => Assert.InRange(w.transform.position.magnitude, 2, 2.5f));
+		Game.RunUntil(() => avatar.GetHealth() < 1);
+		Assert.InRange(Time.time - died, 4.9f, 5.1f);
+		Game.Play("wait 0.04", "wait 0.2");
+		Assert.InRange(1 - avatar.GetHealth(), 2 * 0.04f - 0.025f * 0.3f, 2 * 0.04f);	// once each, less 0.3 s of regrowth
+		Assert.Empty(Game.Made("Walker"));
+	}
+
+	[Fact]
 	public void J9_InVrModeATapShootsABulletThatKillsTheHelicopterItHits()
 	{
 		Game.Enter();

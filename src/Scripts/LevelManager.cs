@@ -203,6 +203,8 @@ public class LevelManager : MonoBehaviour
         {                                                                                                                    //overflow protection
             _HelicopterSpawn._enemySpawnInterval += _HelicopterSpawn._enemySpawnIntervalIncrease;
         }
+        foreach (Vector3 walkerSpawn in _spawnLocationsWalker)
+            if (_SpawnWalkers) Instantiate(_WalkerPrefab, walkerSpawn, Quaternion.identity);   //one walker at each walker spawn point
 
         _isWaveActive = true;
     }

@@ -54,6 +54,7 @@ public class CrawlingEnemyBehaviour : MonoBehaviour {
 			if (_deathTimer > 5) {
 				SelfDestruct();
 				OnDestroy();
+				enabled = false;
 			}
 		}
 	}
