@@ -30,13 +30,13 @@ namespace UnityEngine
 					foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 						if (field.GetValue(component) is Object target && map.TryGetValue(target, out var inCopy))
 							field.SetValue(component, inCopy);
-			Engine.Wake(copy);
+			Engine.Wake(copy.Tree().Where(g => g.Live).SelectMany(g => g._components));
 			return copy;
 		}
 
-		public static void Destroy(Object obj, float t = 0) { Engine.Doom(obj, Time.time + t); }
+		public static void Destroy(Object obj, float t = 0) { Engine.Doom((GameObject)obj, Time.time + t); }
 
-		public static void DontDestroyOnLoad(Object target) { ((GameObject)target).Root()._keep = true; }
+		public static void DontDestroyOnLoad(Object target) { ((GameObject)target)._keep = true; }
 
 		public static Object FindObjectOfType(Type type) { return Engine.Live().FirstOrDefault(type.IsInstanceOfType); }
 
@@ -68,8 +68,6 @@ namespace UnityEngine
 
 		internal bool Live => !_destroyed && _active && !prefab && (transform._parent == null || transform._parent.gameObject.Live);
 
-		internal GameObject Root() { return transform._parent == null ? this : transform._parent.gameObject.Root(); }
-
 		internal IEnumerable<GameObject> Tree() { return new[] { this }.Concat(transform._children.SelectMany(c => c.gameObject.Tree())); }
 
 		internal GameObject Copy(Dictionary<Object, Object> map)
@@ -99,7 +97,6 @@ namespace UnityEngine
 		{
 			var component = new T { gameObject = this };
 			_components.Add(component);
-			if (!Engine.Building && Live) Engine.Wake(this);
 			return component;
 		}
 
@@ -114,7 +111,6 @@ namespace UnityEngine
 		internal bool _awoken, _started;
 
 		public Transform transform => gameObject.transform;
-		public string tag => gameObject.tag;
 		public bool CompareTag(string tag) { return gameObject.tag == tag; }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public T GetComponentInChildren<T>() { return gameObject.Tree().Where(g => g.Live).SelectMany(g => g._components).OfType<T>().FirstOrDefault(); }
@@ -194,9 +190,8 @@ namespace UnityEngine
 		public const float FrameTime = 0.02f;
 		public static readonly List<GameObject> Objects = new List<GameObject>();
 		public static string SceneName { get; private set; }
-		internal static bool Building;
 		internal static string PendingScene;
-		static readonly List<(Object target, float due)> _doomed = new List<(Object, float)>();
+		static readonly List<(GameObject target, float due)> _doomed = new List<(GameObject, float)>();
 		static HashSet<(Collider, Collider)> _touching = new HashSet<(Collider, Collider)>();
 		static readonly Dictionary<(Type, string), MethodInfo> _methods = new Dictionary<(Type, string), MethodInfo>();
 
@@ -247,9 +242,9 @@ namespace UnityEngine
 
 		public static List<Component> Live() { return Objects.Where(g => g.Live).SelectMany(g => g._components).ToList(); }
 
-		internal static void Wake(GameObject root)
+		internal static void Wake(IEnumerable<Component> components)
 		{
-			foreach (var component in root.Tree().Where(g => g.Live).SelectMany(g => g._components).ToList().Where(c => !c._awoken))
+			foreach (var component in components.Where(c => !c._awoken).ToList())
 			{
 				component._awoken = true;
 				Send(component, "Awake");
@@ -259,7 +254,7 @@ namespace UnityEngine
 		// Awake for what has not woken yet, and Start before a component's first Update.
 		static void StartAll()
 		{
-			foreach (var component in Live().Where(c => !c._awoken)) Wake(component.gameObject);
+			Wake(Live());
 			foreach (var component in Live().Where(c => c is Behaviour b && b.enabled && !c._started))
 			{
 				component._started = true;
@@ -267,7 +262,7 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void Doom(Object target, float due) { _doomed.Add((target, due)); }
+		internal static void Doom(GameObject target, float due) { _doomed.Add((target, due)); }
 
 		static void Broadcast(string message)
 		{
@@ -305,25 +300,21 @@ namespace UnityEngine
 			foreach (var component in b.gameObject._components.ToList()) Send(component, message, a);
 		}
 
-		static void Kill(Object target)
+		static void Kill(GameObject target)
 		{
 			if (target._destroyed) return;
-			var objects = target is GameObject g ? g.Tree().ToList() : new List<GameObject>();
-			var components = target is Component c ? new List<Component> { c } : objects.SelectMany(o => o._components).ToList();
-			foreach (var component in components) Send(component, "OnDestroy");
-			foreach (var component in components) component._destroyed = true;
-			foreach (var o in objects) { o._destroyed = true; Objects.Remove(o); }
-			if (target is Component gone) gone.gameObject._components.Remove(gone);
-			else ((GameObject)target).transform.SetParent(null, false);
+			var objects = target.Tree().ToList();
+			foreach (var component in objects.SelectMany(o => o._components).ToList()) Send(component, "OnDestroy");
+			foreach (var forgotten in objects.SelectMany(o => o._components.Append<Object>(o))) forgotten._destroyed = true;
+			Objects.RemoveAll(objects.Contains);
+			target.transform.SetParent(null, false);
 		}
 
 		static void LoadPendingScene()
 		{
 			if (PendingScene == null) return;
 			foreach (var root in Objects.Where(g => g.transform._parent == null && !g._keep).ToList()) Kill(root);
-			Building = true;
 			SceneManagement.SceneManager.Scenes[PendingScene]();
-			Building = false;
 			SceneName = PendingScene;
 			PendingScene = null;
 			StartAll();
