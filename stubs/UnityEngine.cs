@@ -30,7 +30,7 @@ namespace UnityEngine
 					foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 						if (field.GetValue(component) is Object target && map.TryGetValue(target, out var inCopy))
 							field.SetValue(component, inCopy);
-			Engine.Wake(copy.Tree().Where(g => g.Live).SelectMany(g => g._components));
+			Engine.Wake(copy.LiveComponents());
 			return copy;
 		}
 
@@ -69,6 +69,8 @@ namespace UnityEngine
 		internal bool Live => !_destroyed && _active && !prefab && (transform._parent == null || transform._parent.gameObject.Live);
 
 		internal IEnumerable<GameObject> Tree() { return new[] { this }.Concat(transform._children.SelectMany(c => c.gameObject.Tree())); }
+
+		internal IEnumerable<Component> LiveComponents() { return Tree().Where(g => g.Live).SelectMany(g => g._components); }
 
 		internal GameObject Copy(Dictionary<Object, Object> map)
 		{
@@ -113,7 +115,7 @@ namespace UnityEngine
 		public Transform transform => gameObject.transform;
 		public bool CompareTag(string tag) { return gameObject.tag == tag; }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-		public T GetComponentInChildren<T>() { return gameObject.Tree().Where(g => g.Live).SelectMany(g => g._components).OfType<T>().FirstOrDefault(); }
+		public T GetComponentInChildren<T>() { return gameObject.LiveComponents().OfType<T>().FirstOrDefault(); }
 	}
 
 	public class Behaviour : Component
@@ -198,8 +200,7 @@ namespace UnityEngine
 		// Forgets every object and resets time, input and chance, then loads the scene.
 		public static void Start(string scene)
 		{
-			foreach (var forgotten in Objects.SelectMany(g => g._components.Append<Object>(g))) forgotten._destroyed = true;
-			Objects.Clear();
+			Forget(Objects.ToList());
 			_doomed.Clear();
 			_touching.Clear();
 			Time.timeScale = 1;
@@ -305,9 +306,15 @@ namespace UnityEngine
 			if (target._destroyed) return;
 			var objects = target.Tree().ToList();
 			foreach (var component in objects.SelectMany(o => o._components).ToList()) Send(component, "OnDestroy");
+			Forget(objects);
+			target.transform.SetParent(null, false);
+		}
+
+		// Marks the objects and their components destroyed and drops them from the world.
+		static void Forget(List<GameObject> objects)
+		{
 			foreach (var forgotten in objects.SelectMany(o => o._components.Append<Object>(o))) forgotten._destroyed = true;
 			Objects.RemoveAll(objects.Contains);
-			target.transform.SetParent(null, false);
 		}
 
 		static void LoadPendingScene()
