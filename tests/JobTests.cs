@@ -153,7 +153,12 @@ public class JobTests
 		Game.Play("wait 0.02");
 		var walkers = Game.Made("Walker");
 		Assert.Equal(new[] { "(20.00, 0.00, 0.00)", "(-20.00, 0.00, 0.00)" }, walkers.Select(w => w.transform.position.ToString()));
-		Game.Play("wait 3.6");
+		Game.Play("wait 0.1");
+		var head = walkers[0].transform.GetChild(2);
+		float yaw = head.rotation.eulerAngles.y;
+		Game.Play("wait 0.02");
+		Assert.InRange((head.rotation.eulerAngles.y - yaw + 360) % 360, 269.9f, 270.1f);	// the head turns by -90 each step
+		Game.Play("wait 3.48");
 		Assert.True(walkers[0].transform.position.x < 10, "walked past the JumpLow zone at x = 10");
 		Assert.Equal(Animator.StringToHash("Jump"), walkers[0].GetComponent<Animator>().LastTrigger);
 		Assert.Equal(0, walkers[1].GetComponent<Animator>().LastTrigger);
