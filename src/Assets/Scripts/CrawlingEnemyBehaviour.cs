@@ -105,8 +105,8 @@ public class CrawlingEnemyBehaviour : MonoBehaviour {
 	}
 
 	void Move() {
-		var ins = transform.GetChild(2).transform.rotation.eulerAngles.y;
-		transform.GetChild(2).transform.rotation = Quaternion.Euler(0, ins-90, 0);
+		var yaw = transform.GetChild(2).transform.rotation.eulerAngles.y;
+		transform.GetChild(2).transform.rotation = Quaternion.Euler(0, yaw-90, 0);
 		transform.LookAt(new Vector3(GameManager.SingleTon().GetAvatarManager().GetAvatar().transform.position.x, transform.position.y, GameManager.SingleTon().GetAvatarManager().GetAvatar().transform.position.z));
 		transform.Rotate(new Vector3(0, -90, 0));
 		transform.position = Vector3.MoveTowards(transform.position, new Vector3(0,0,0), speed * Time.deltaTime);

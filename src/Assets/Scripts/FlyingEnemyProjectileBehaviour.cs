@@ -37,8 +37,8 @@ public class FlyingEnemyProjectileBehaviour : MonoBehaviour {
 			_workPosition = Vector3.MoveTowards(_workPosition, GameManager.SingleTon().GetAvatarManager().GetAvatar().transform.position, _Speed * Time.deltaTime);
 			float x = Mathf.Cos(_counter) * _width;
 			float y = Mathf.Sin(_counter) * _height;
-			Vector3 localTmp = _workRotation * new Vector3(x, y, 0f);
-			transform.position = _workPosition + localTmp;
+			Vector3 offset = _workRotation * new Vector3(x, y, 0f);
+			transform.position = _workPosition + offset;
 		}
 	}
 

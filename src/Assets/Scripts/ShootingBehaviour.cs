@@ -26,10 +26,10 @@ public class ShootingBehaviour : MonoBehaviour {
             Vector3 rot = Cardboard.SDK.GetComponentInChildren<CardboardHead>().gameObject.transform.rotation.eulerAngles;
             rot.x = rot.x + 90;
 
-            Vector3 localTmp = Cardboard.SDK.GetComponentInChildren<CardboardHead>().gameObject.transform.rotation * _vrShooterOffset;
+            Vector3 offset = Cardboard.SDK.GetComponentInChildren<CardboardHead>().gameObject.transform.rotation * _vrShooterOffset;
 
-            var ins = Instantiate(testObj, Cardboard.SDK.GetComponentInChildren<CardboardHead>().gameObject.transform.position + localTmp, Quaternion.Euler(rot)) as GameObject;
-            ins.GetComponent<Rigidbody>().AddForce(Cardboard.SDK.GetComponentInChildren<CardboardHead>().gameObject.transform.forward * Force);
+            var bullet = Instantiate(testObj, Cardboard.SDK.GetComponentInChildren<CardboardHead>().gameObject.transform.position + offset, Quaternion.Euler(rot)) as GameObject;
+            bullet.GetComponent<Rigidbody>().AddForce(Cardboard.SDK.GetComponentInChildren<CardboardHead>().gameObject.transform.forward * Force);
         }
     }
 }
