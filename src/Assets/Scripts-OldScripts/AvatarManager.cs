@@ -33,7 +33,7 @@ public class AvatarManager : MonoBehaviour {
 
     public void Reset()
     {
-        _currentHealth = 1;
+        _currentHealth = MAXHEALTH;
     }
 
     public float GetHealth()
@@ -49,7 +49,7 @@ public class AvatarManager : MonoBehaviour {
     /////
     void Update()
     {
-        if (_currentHealth < 1)
+        if (_currentHealth < MAXHEALTH)
         {
             _currentHealth += _regen * Time.deltaTime;
         }
