@@ -216,7 +216,7 @@ public class LevelManager : MonoBehaviour
             _DroneSpawn._currentEnemyActiveCount++;
             Debug.Log(_DroneSpawn._currentEnemyActiveCount);
             _DroneSpawn._currentEnemySpawnedCount++;
-            GameObject enemy = Instantiate(prefab, Vector3.one, Quaternion.identity) as GameObject;
+            Instantiate(prefab, Vector3.one, Quaternion.identity);
         }
         
         if(prefab.tag == "FlyingEnemy")
@@ -225,7 +225,7 @@ public class LevelManager : MonoBehaviour
             _HelicopterSpawn._currentEnemySpawnedCount++;
             int randIndex = Random.Range(0, _spawnLocationsHelicopter.Count);
             Vector3 randPos = Random.onUnitSphere * 5;                                                       //randomised spawn location
-            GameObject enemy = Instantiate(prefab, _spawnLocationsHelicopter[randIndex] + randPos, Quaternion.identity) as GameObject;
+            Instantiate(prefab, _spawnLocationsHelicopter[randIndex] + randPos, Quaternion.identity);
         }
     }
 
