@@ -6,7 +6,7 @@ using Xunit;
 public class JobTests
 {
 	[Fact]
-	public void J1_InVrModeATapLoadsTheGame()
+	public void InVrModeATapLoadsTheGame()
 	{
 		Scenes.Start();
 		Game.Play("tap 640 360", "wait 0.1");
@@ -16,7 +16,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J2_TheVrButtonSwitchesCardboardAndRunsItsSprite()
+	public void TheVrButtonSwitchesCardboardAndRunsItsSprite()
 	{
 		Scenes.Start();
 		var button = Game.Find<EnableCardboard>();
@@ -32,7 +32,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J3_WithNoGyroscopeTheHeldPointerTurnsTheCameraAndAHardSetRotationHolds()
+	public void WithNoGyroscopeTheHeldPointerTurnsTheCameraAndAHardSetRotationHolds()
 	{
 		Game.Enter();
 		var gyro = Game.Find<GyroCam>();
@@ -49,7 +49,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J3_TheGyroAndManualButtonsSwitchInput()
+	public void TheGyroAndManualButtonsSwitchInput()
 	{
 		SystemInfo.supportsGyroscope = true;
 		try
@@ -71,7 +71,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J4_GameManagerWiresTheManagersAndTheWaveSpawnsEnemies()
+	public void GameManagerWiresTheManagersAndTheWaveSpawnsEnemies()
 	{
 		Game.Enter();
 		var managers = GameManager.SingleTon();
@@ -86,7 +86,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J5_TheDroneRisesCirclesInFacingThePlayerAndFiresEveryHalfSecond()
+	public void TheDroneRisesCirclesInFacingThePlayerAndFiresEveryHalfSecond()
 	{
 		Game.Enter();
 		Game.Play("wait 7.8");
@@ -103,7 +103,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J6_TheHelicopterRisesToItsSpotAndFiresRocketsFromEachSocketInTurn()
+	public void TheHelicopterRisesToItsSpotAndFiresRocketsFromEachSocketInTurn()
 	{
 		Game.Enter();
 		Game.Play("wait 9.6");
@@ -120,7 +120,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J7_LasersAndRocketsReachThePlayerHurtItAndExplode()
+	public void LasersAndRocketsReachThePlayerHurtItAndExplode()
 	{
 		Game.Enter();
 		var avatar = GameManager.SingleTon().GetAvatarManager();
@@ -146,7 +146,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J8_WalkersWalkToThePlayerJumpAtJumpLowDieAtItsRadiusAndHurtItOnce5sLater()
+	public void WalkersWalkToThePlayerJumpAtJumpLowDieAtItsRadiusAndHurtItOnce5sLater()
 	{
 		Game.Enter();
 		var avatar = GameManager.SingleTon().GetAvatarManager();
@@ -173,7 +173,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J9_InVrModeATapShootsABulletThatKillsTheHelicopterItHits()
+	public void InVrModeATapShootsABulletThatKillsTheHelicopterItHits()
 	{
 		Game.Enter();
 		Game.Play("press vr", "wait 18");
@@ -193,7 +193,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J10_TheGunTurnsTowardThePointersPointOnItsGround()
+	public void TheGunTurnsTowardThePointersPointOnItsGround()
 	{
 		Game.Enter();
 		Game.Play("move 640 0", "wait 3");
@@ -203,7 +203,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J11_HealthBarsShowTheHealthAsItRegrows()
+	public void HealthBarsShowTheHealthAsItRegrows()
 	{
 		Game.Enter();
 		GameManager.SingleTon().GetAvatarManager().Damage(0.5f);
@@ -213,7 +213,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J12_TheScoreShowsOnScreen()
+	public void TheScoreShowsOnScreen()
 	{
 		Game.Enter();
 		GameManager.SingleTon().GetScoreManager().AddScore(100);
@@ -222,7 +222,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J13_AtHealth0TimeStopsUntilATapRestartsAndTheRestartButtonResets()
+	public void AtHealth0TimeStopsUntilATapRestartsAndTheRestartButtonResets()
 	{
 		Game.Enter();
 		Game.Play("wait 10");
@@ -251,7 +251,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J14_AnEffectPlaysAtItsPointForItsTime()
+	public void AnEffectPlaysAtItsPointForItsTime()
 	{
 		Game.Enter();
 		var particles = GameManager.SingleTon().GetParticleManager();
@@ -267,7 +267,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J15_PlayOneShotPlaysTheClipThroughTheAudioSource()
+	public void PlayOneShotPlaysTheClipThroughTheAudioSource()
 	{
 		Game.Enter();
 		var sound = GameManager.SingleTon().GetSoundManager();
