@@ -29,7 +29,7 @@ static class Game
 
 	public static List<GameObject> Made(string prefab) { return Engine.Objects.Where(g => g.name == prefab + "(Clone)").ToList(); }
 
-	// A private field of the first commit's code, read as its own methods read it; a dotted path goes into structs.
+	// A private field of the game's scripts, read as its own methods read it; a dotted path goes into structs.
 	public static T Field<T>(object owner, string path)
 	{
 		foreach (var name in path.Split('.'))
